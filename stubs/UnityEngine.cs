@@ -32,6 +32,12 @@ namespace UnityEngine
             Engine.doomed.Add(new KeyValuePair<GameObject, double>(obj as GameObject, Engine.time + t));
         }
 
+        /// <summary>The components of the type on active objects, in the order they were made.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.components.OfType<T>().Where(c => (c as Component).gameObject is GameObject o && o.live && !o.destroyed && o.activeInHierarchy).ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             (target as GameObject ?? (target as Component).gameObject).kept = true;

@@ -32,8 +32,45 @@ static class Play
         Console.SetOut(log = new StringWriter());
     }
 
-    public static void Wait(float seconds)
+    /// <summary>A launch through the host, with what <paramref name="before"/> sets saved as a previous run left it.</summary>
+    public static void Launch(Action before = null)
     {
-        for (int frame = 0; frame < seconds / Engine.deltaTime; frame++) Engine.Step();
+        Fresh();
+        before?.Invoke();
+        PlayerPrefs.Save();
+        Program.Start();
+    }
+
+    /// <summary>From launch through the splash and the menu's Play into the gameplay scene.</summary>
+    public static void Gameplay(Action before = null)
+    {
+        Launch(before);
+        Run("wait 6", "tap Play", "wait 0.5");
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string command in commands) Program.Execute(command);
+    }
+
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+
+    public static int Count(string logged) => log.ToString().Split(logged).Length - 1;
+
+    /// <summary>The level of the spinner in the grid cell, or -1 when the cell is free.</summary>
+    public static int Level(int cell)
+    {
+        Transform slot = GameObject.Find("Grid").transform.GetChild(cell);
+        return slot.childCount > 1 ? slot.GetChild(1).GetComponent<SpinnerController>().spinnerId : -1;
+    }
+
+    /// <summary>Plays frames until the next payout and gives the coins it paid.</summary>
+    public static int NextPayout()
+    {
+        int before = PrefsManager.GetTotalCoins();
+        for (int frame = 0; frame < 40 && PrefsManager.GetTotalCoins() == before; frame++) Engine.Step();
+        return PrefsManager.GetTotalCoins() - before;
     }
 }
