@@ -26,11 +26,30 @@ public class ScoreCalculator : MonoBehaviour
     {
         grid = GameObject.Find("Grid");
         // Offline earnings are paid only when the new-game status is 1.
+        // Delayed like FixingLastSpinnerPoistion, so the restored spinners have replaced the scene's.
         if (PrefsManager.GetNewGameStatus() == 1)
         {
-            CoinEarnOnGameOff();
+            Invoke("CoinEarnOnGameOff", .1f);
         }
 
+    }
+
+    // Stores the time the player leaves the game: the scene is left or the app quits.
+    void OnDisable()
+    {
+        DateTime currentTime = DateTime.Now;
+        PrefsManager.SetHour(currentTime.Hour);
+        PrefsManager.SetMin(currentTime.Minute);
+        PrefsManager.SetSec(currentTime.Second);
+    }
+
+    // The app going to the background counts as leaving too.
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            OnDisable();
+        }
     }
 
     private void CoinEarnOnGameOff()

@@ -146,6 +146,7 @@ public class SpinnerController : MonoBehaviour
                 coliededObject = other.gameObject;
                 draggedObj = gameObject;
                 draggedObjParent = transform.parent.gameObject;
+                SwapFlag = true;
                 // Cleared so a stale match partner is not used after a non-matching contact.
                 otherSpinner = null;
 

@@ -120,6 +120,8 @@ public class UiManager : MonoBehaviour
         CoinsAndGemsShow();
         spinnerAnimationBoolController();
         CommonEpicPanelChecker();
+        EventChecker();
+        HourlyUpdateChecker();
 
         if (updateClick)
         {
