@@ -247,8 +247,8 @@ namespace UnityEngine
     {
         /// <summary>The fixed game time of one frame (16 frames a second).</summary>
         public static float deltaTime = 1 / 16f;
-        public static double time;
-        public static int frame;
+        internal static double time;
+        internal static int frame;
         public static string scene;
         internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         internal static List<GameObject> objects = new List<GameObject>();
