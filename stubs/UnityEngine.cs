@@ -35,7 +35,7 @@ namespace UnityEngine
         /// <summary>The components of the type on active objects, in the order they were made.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.components.OfType<T>().Where(c => (c as Component).gameObject is GameObject o && o.live && !o.destroyed && o.activeInHierarchy).ToArray();
+            return Engine.components.OfType<T>().Where(c => (c as Component).gameObject.inScene).ToArray();
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -61,6 +61,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool inScene => live && !destroyed && activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -94,7 +95,7 @@ namespace UnityEngine
         /// <summary>Active objects only, by name, as in Unity.</summary>
         public static GameObject Find(string name)
         {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.live && !o.destroyed && o.activeInHierarchy);
+            return Engine.objects.FirstOrDefault(o => o.name == name && o.inScene);
         }
     }
 
@@ -160,7 +161,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool Active => gameObject.live && !gameObject.destroyed && gameObject.activeInHierarchy && enabled;
+        internal bool Active => gameObject.inScene && enabled;
     }
 
     public class MonoBehaviour : Behaviour
@@ -315,14 +316,15 @@ namespace UnityEngine
         /// <summary>One frame: Start, triggers, Update, coroutines, animators, end of frame, destroys, scene load.</summary>
         public static void Step()
         {
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
+            List<MonoBehaviour> scripts = components.OfType<MonoBehaviour>().ToList();
+            foreach (MonoBehaviour script in scripts)
                 if (script.running && !script.started)
                 {
                     script.started = true;
                     Call(script, "Start");
                 }
             Physics();
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour script in scripts)
                 if (script.running && script.started) Call(script, "Update");
             Resume(false);
             foreach (Animator animator in components.OfType<Animator>().ToList())
@@ -348,9 +350,10 @@ namespace UnityEngine
         /// <summary>Leaves the app as Unity does on Android: pause, quit, every object disabled and destroyed, prefs saved.</summary>
         public static void Quit()
         {
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
+            List<MonoBehaviour> scripts = components.OfType<MonoBehaviour>().ToList();
+            foreach (MonoBehaviour script in scripts)
                 if (script.running) Call(script, "OnApplicationPause", true);
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour script in scripts)
                 if (script.running) Call(script, "OnApplicationQuit");
             foreach (GameObject root in objects.Where(o => o.transform.parent == null).ToList())
                 DestroyNow(root);
@@ -380,11 +383,8 @@ namespace UnityEngine
             Each(obj, o => o.destroyed = true);
             Refresh(obj);
             obj.transform.parent?.children.Remove(obj.transform);
-            Each(obj, o =>
-            {
-                objects.Remove(o);
-                components.RemoveAll(c => c.gameObject == o);
-            });
+            objects.RemoveAll(o => o.destroyed);
+            components.RemoveAll(c => c.gameObject.destroyed);
         }
 
         /// <summary>Copies the object's hierarchy with its components' field values, then wakes the copy.</summary>
