@@ -108,6 +108,7 @@ public class ScoreCalculator : MonoBehaviour
                     case 2: Score(loop, 10); break;
                     case 3: Score(loop, 25); break;
                     case 4: Score(loop, 50); break;
+                    default: Score(loop, 1); break;
                 }
             }
             else

@@ -481,7 +481,7 @@ namespace UnityEngine
                     Advance(routine);
         }
 
-        /// <summary>Each pair of active colliders that overlap gets OnTriggerStay2D; a pair that stops gets OnTriggerExit2D.</summary>
+        /// <summary>A pair that stops overlapping gets OnTriggerExit2D first, then each pair of active colliders that overlap gets OnTriggerStay2D.</summary>
         static void Physics()
         {
             List<Collider2D> colliders = components.OfType<Collider2D>().Where(c => c.Active).ToList();
@@ -493,13 +493,16 @@ namespace UnityEngine
                     Vector3 distance = a.transform.position - b.transform.position;
                     if (Math.Abs(distance.x) >= (a.size + b.size) / 2 || Math.Abs(distance.y) >= (a.size + b.size) / 2) continue;
                     now.Add((a, b));
-                    Send(a.gameObject, "OnTriggerStay2D", b);
-                    Send(b.gameObject, "OnTriggerStay2D", a);
                 }
             foreach (var (a, b) in touching.Where(pair => !now.Contains(pair)))
             {
                 Send(a.gameObject, "OnTriggerExit2D", b);
                 Send(b.gameObject, "OnTriggerExit2D", a);
+            }
+            foreach (var (a, b) in now)
+            {
+                Send(a.gameObject, "OnTriggerStay2D", b);
+                Send(b.gameObject, "OnTriggerStay2D", a);
             }
             touching = now;
         }

@@ -64,6 +64,7 @@ public class GameplayTests
     [InlineData(2, 10)]
     [InlineData(3, 25)]
     [InlineData(4, 50)]
+    [InlineData(6, 1)]
     public void EverySpinnerPaysItsScoreEachSecondFromTheThirdTimesTheEventFactor(int eventNumber, int factor)
     {
         Play.Gameplay();

@@ -9,9 +9,17 @@ public class JoinTests
     public void DroppingOnASpinnerOfAnotherLevelSwapsTheTwo()
     {
         Play.Gameplay();
-        Play.Run("drag 0 1", "wait 1", "drag 1 2");
+        Play.Run("drag 0 1", "drag 1 2");
         Assert.Equal(new[] { 0, 1 }, new[] { Play.Level(1), Play.Level(2) });
         Assert.Equal(Vector3.zero, GameObject.Find("2").transform.GetChild(1).localPosition);
+    }
+
+    [Fact]
+    public void ASpinnerDraggedRightAfterItsMergeMergesAgain()
+    {
+        Play.Gameplay();
+        Play.Run("tap PauseBtn", "drag 4 5", "drag 6 7", "drag 7 5");
+        Assert.Equal(new[] { -1, 2 }, new[] { Play.Level(7), Play.Level(5) });
     }
 
     [Fact]
