@@ -29,7 +29,7 @@ public class Converter : MonoBehaviour {
 			return (((num >= 10050000 ? (num - 500000) : num) / 1000000.0D).ToString("#M"));
 		
 		if(num >= 10000000)
-			return (((num >= 10500000 ? (num - 50000) : num) / 1000000.0D).ToString( "0.#M")); 
+			return (((num >= 10050000 ? (num - 50000) : num) / 1000000.0D).ToString( "0.#M")); 
 		
 		if(num >= 1000000)
 			return (((num >= 1005000 ? (num - 5000) : num) / 1000000.0D).ToString("0.##M")); 
@@ -38,7 +38,7 @@ public class Converter : MonoBehaviour {
 			return (((num >= 100500 ? (num - 500) : num) / 1000.0D).ToString("0.k")); 
 		
 		if(num >= 10000)
-			return (((num >= 10550 ? (num - 50) : num) / 1000.0D).ToString("0.#k")); 
+			return (((num >= 10050 ? (num - 50) : num) / 1000.0D).ToString("0.#k")); 
 		
 		if(num >= 1000)
 			return (((num >= 1005 ? (num - 5) : num) / 1000.0D).ToString("0.##k")); 

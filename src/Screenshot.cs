@@ -44,6 +44,7 @@ public class Screenshot : MonoBehaviour
 
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
         // File names use the time to the second, so two captures in the same second overwrite each
         // other.
         string destination = Path.Combine(Application.persistentDataPath,System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -74,6 +75,7 @@ public class Screenshot : MonoBehaviour
         }
 
         isProcessing = false;
+        buttonSahre.enabled = true;
 
 
     }

@@ -20,6 +20,8 @@ public class SpinnerInGridManager : MonoBehaviour
     public GameObject fidgetMargerPArticals;
 
     bool status=true;
+    // True while a spawn is waiting, so only one spawn loop runs at a time.
+    bool spawnWaiting;
 
     // Start is called before the first frame update
     void Start()
@@ -188,12 +190,16 @@ public class SpinnerInGridManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call starts a new self-repeating coroutine, so repeated calls run several loops in
-    /// parallel.
+    /// Starts the self-repeating coroutine unless a spawn is already waiting, so repeated calls
+    /// keep one loop.
     /// </summary>
     public void SpinnerTimeChecker()
     {
-        StartCoroutine("SpinnerDelayCoroutine");
+        if (!spawnWaiting)
+        {
+            spawnWaiting = true;
+            StartCoroutine("SpinnerDelayCoroutine");
+        }
     }
 
     /// <summary>
@@ -202,6 +208,7 @@ public class SpinnerInGridManager : MonoBehaviour
     IEnumerator SpinnerDelayCoroutine()
     {
         yield return new WaitForSeconds(2);
+        spawnWaiting = false;
         InstanciateSpinner(spinnerToInstenciate);
         SpinnerTimeChecker();
     }

@@ -236,6 +236,7 @@ public class UiManager : MonoBehaviour
 
         // Collected gems are truncated to an int before saving.
         PrefsManager.SetTotalGems((int) collectedGems);
+        collectedGems = 0;
         updateClick = false;
     }
 
@@ -517,8 +518,8 @@ public class UiManager : MonoBehaviour
 
 
     /// <summary>
-    /// Overlays a faded icon on common slots from the unlocked count up to 99, and on epic slots 0
-    /// to 32 until 99 are unlocked.
+    /// Overlays a faded icon on common slots from the unlocked count up to 99, and on epic slots from
+    /// the count past 99 up to 32 (all of them until 99 are unlocked).
     /// </summary>
     void LockedUnlockedSpinner()
     {
@@ -533,7 +534,7 @@ public class UiManager : MonoBehaviour
 
         if (intUnlockedSpinner >= 99)
         {
-            for (int i = intUnlockedSpinner; i < 33; i++)
+            for (int i = intUnlockedSpinner - 99; i < 33; i++)
             {
 
                 CreateObj(epicInfoPanel, i, EpicFadeSpinner);
@@ -599,9 +600,9 @@ public class UiManager : MonoBehaviour
     /// </summary>
     public void spinnerInfoClose()
     {
-        if (PrefsManager.GetUnlockedSpinner() > 99)
+        if (PrefsManager.GetUnlockedSpinner() >= 99)
         {
-            for (int i = PrefsManager.GetUnlockedSpinner(); i < 33; i++)
+            for (int i = PrefsManager.GetUnlockedSpinner() - 99; i < 33; i++)
             {
                 Destroy(epicInfoPanel.transform.GetChild(1).transform.GetChild(0).transform.GetChild(i).transform.GetChild(1).gameObject);
             }

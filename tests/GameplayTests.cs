@@ -1,3 +1,4 @@
+using System.Linq;
 using OnePF;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,8 +18,12 @@ public class GameplayTests
         Assert.True(Play.Shown("PausedPanel"));
         Assert.Equal(new[] { -1, 1, -1, 1 }, new[] { Play.Level(0), Play.Level(1), Play.Level(2), Play.Level(3) });
         Assert.Equal(0.5f, Play.Find<Animator>("TopTimeBar").speed);
-        Play.Run("tap PauseBtn", "wait 2.5");
+        Play.Run("tap PauseBtn");
         Assert.True(Play.Shown("ResumedPanel"));
+        for (int frame = 0; frame < 40 && Play.Level(0) < 0; frame++) Engine.Step();
+        Play.Run("wait 1.8");
+        Assert.Equal(-1, Play.Level(2));
+        Play.Run("wait 0.4");
         // The first spawn takes the level chosen on the pass before it; the next is two levels higher.
         Assert.Equal(new[] { 0, 2 }, new[] { Play.Level(0), Play.Level(2) });
     }
@@ -176,6 +181,19 @@ public class GameplayTests
         Play.Run("tap InfoClose");
         Assert.False(Play.Shown("SpinnerInfoPanel") || Play.Shown("BackScreen"));
         Assert.Equal(1, slots.GetChild(2).childCount);
+    }
+
+    [Theory]
+    [InlineData(99)]
+    [InlineData(100)]
+    public void PastTheCommonSpinnersOnlyTheLockedEpicSlotsAreOverlaidAndTheirOverlaysRemoved(int unlocked)
+    {
+        Play.Gameplay(() => PrefsManager.SetUnlockedSpinner(unlocked));
+        Play.Run("tap InfoOpenBtn", "tap EpicOn");
+        Transform slots = GameObject.Find("EpicSlots").transform;
+        Assert.Equal(new[] { unlocked == 99 ? 2 : 1, 2, 2 }, new[] { slots.GetChild(0).childCount, slots.GetChild(1).childCount, slots.GetChild(32).childCount });
+        Play.Run("tap InfoClose");
+        Assert.All(Enumerable.Range(0, 33), slot => Assert.Equal(1, slots.GetChild(slot).childCount));
     }
 
     [Fact]

@@ -49,7 +49,7 @@ public class JoinTests
         Assert.False(Play.Shown("CollectedGems"));
         Play.Run("wait 1.5");
         Assert.Equal("You Collected 3 Gems", Play.Find<Text>("CollectedText").text);
-        Play.Run("tap HourlyClose");
+        Play.Run("tap HourlyClose", "wait 125", "tap HourlyBtn", "tap HourlyClose");
         Assert.Equal(3, PrefsManager.GetTotalGems());
     }
 

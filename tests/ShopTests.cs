@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using OnePF;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ShopTests
@@ -54,5 +55,6 @@ public class ShopTests
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
         Assert.Equal(1, Play.Count("putExtra(\"android.content.Intent.EXTRA_STREAM\""));
         Assert.Equal(1, Play.Count("currentActivity.startActivity(android.content.Intent)"));
+        Assert.True(Play.Find<Image>("ShareBtn").enabled);
     }
 }
