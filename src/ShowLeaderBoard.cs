@@ -4,19 +4,17 @@ using GooglePlayGames;
 public class ShowLeaderBoard : MonoBehaviour
 {
 
-	string id2 = "YOUR_LEADERBOARD_ID";
+	string leaderboardId = "YOUR_LEADERBOARD_ID";
 
-	int temp1;
-	int temp2;
-	int temp3;
+	int bestScore;
     void OnEnable() {
         // The score is reported on every enable if the player is already signed in, and the result
         // is ignored.
-        temp2 = PlayerPrefs.GetInt ("BestScore");
+        bestScore = PlayerPrefs.GetInt ("BestScore");
 
         PlayGamesPlatform.Activate ();
         if (Social.localUser.authenticated) {
-            Social.ReportScore (temp2, id2, (bool success) => {
+            Social.ReportScore (bestScore, leaderboardId, (bool success) => {
             });
         }
     }
@@ -30,17 +28,15 @@ public class ShowLeaderBoard : MonoBehaviour
 		
 
 		if (!Social.localUser.authenticated) {
-			Social.localUser.Authenticate ((bool success1) => {
-				if (success1) {
-                    ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(id2);
+			Social.localUser.Authenticate ((bool success) => {
+				if (success) {
+                    ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboardId);
 				}
 			});
 
 		} else {
-                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI (id2);
+                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI (leaderboardId);
 		}
 		}
 	}
-	
-	static System.Action<bool> uf;
 }
