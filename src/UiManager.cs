@@ -81,7 +81,7 @@ public class UiManager : MonoBehaviour
     bool updateClick;
 
     bool updateTimer;
-  float i = 20;
+    float hourlyUpdateSpinnerTorque = 20;
     bool soundFlag = true;
 
     // Awake is called when the script instance is being loaded.
@@ -227,11 +227,11 @@ public class UiManager : MonoBehaviour
     {
         AppController.isPanelActivated = false;
         spinnerTimer.gameObject.SetActive(false);
-        CollectedGemsButton.gameObject.SetActive(false);
+        CollectedGemsButton.SetActive(false);
         backScreen.SetActive(false);
         parent.SetActive(false);
         // Resets the bonus spinner to 20 clicks and a 10 second window for the next round.
-        i = 20;
+        hourlyUpdateSpinnerTorque = 20;
         time = 10;
 
         // Collected gems are truncated to an int before saving.
@@ -279,17 +279,17 @@ public class UiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each click adds one to i and spins with torque i; the first click (21) starts the timer.
+    /// Each click adds one to the torque and spins with it; the first click (21) starts the timer.
     /// </summary>
     public void hourlyUpdateSpinnerRotation()
     {
-        i++;
-        if (i == 21)
+        hourlyUpdateSpinnerTorque++;
+        if (hourlyUpdateSpinnerTorque == 21)
         {
             updateClick = true;
         }
 
-        spinner.GetComponent<Rigidbody2D>().AddTorque(i);
+        spinner.GetComponent<Rigidbody2D>().AddTorque(hourlyUpdateSpinnerTorque);
 
 
     }
@@ -310,10 +310,10 @@ public class UiManager : MonoBehaviour
             spinnerTimer.text = "0";
             updateTimer = false;
             updateClick = false;
-            // Gems equal the clicks in the round: i started at 20, so 35 gives 15 gems.
-            collectedGems = (i - 20);
+            // Gems equal the clicks in the round: the torque started at 20, so 35 gives 15 gems.
+            collectedGems = hourlyUpdateSpinnerTorque - 20;
             spinnerTimer.gameObject.SetActive(false);
-            CollectedGemsButton.gameObject.SetActive(true);
+            CollectedGemsButton.SetActive(true);
            CollectedGemsButton.transform.GetChild(0).GetComponent<Text>().text = "You Collected " + (int)collectedGems + " Gems";
         }
     }
@@ -327,11 +327,11 @@ public class UiManager : MonoBehaviour
     {
         spinnerNamePanel.SetActive(true);
         // id must be 0 to 5 to index these arrays.
-        string[] strArray = new string[] { "one", "two", "three", "four", "five", "six" };
-        int[] intArray = new int[] { 1, 3, 8, 19, 42, 89 };
+        string[] names = new string[] { "one", "two", "three", "four", "five", "six" };
+        int[] coins = new int[] { 1, 3, 8, 19, 42, 89 };
 
-        spinnerName.text = strArray[id];
-        spinnerCoin.text = intArray[id].ToString();
+        spinnerName.text = names[id];
+        spinnerCoin.text = coins[id].ToString();
 
         GameObject obj = EventSystem.current.currentSelectedGameObject;
         spinnerNamePanel.transform.GetChild(2).GetComponent<Image>().sprite = obj.GetComponent<Image>().sprite;
@@ -395,14 +395,14 @@ public class UiManager : MonoBehaviour
         if (AppController.coinAndGem)
         {
             ScoreText.transform.parent.GetComponent<Image>().sprite = Germ;
-            ScoreText.text = ((PlayerPrefs.GetInt("TotalGems"))).ToString();
+            ScoreText.text = PlayerPrefs.GetInt("TotalGems").ToString();
         }
         else
         {
 
             ScoreText.transform.parent.GetComponent<Image>().sprite = Coin;
             ScoreText.transform.parent.GetComponent<Image>().SetNativeSize();
-            ScoreText.text = ((PlayerPrefs.GetInt("TotalCoins"))).ToString();
+            ScoreText.text = PlayerPrefs.GetInt("TotalCoins").ToString();
         }
     }
 
@@ -635,7 +635,7 @@ public class UiManager : MonoBehaviour
     public static void newSpinnerOpen(GameObject newSpinner)
     {
         newSpinnerPanel.transform.GetChild(3).GetComponent<Image>().sprite = newSpinner.GetComponent<Image>().sprite;
-        newSpinnerPanel.transform.GetChild(5).GetComponent<Text>().text = (newSpinner.GetComponent<SpinnerController>().spinnerScore).ToString();
+        newSpinnerPanel.transform.GetChild(5).GetComponent<Text>().text = newSpinner.GetComponent<SpinnerController>().spinnerScore.ToString();
         newSpinnerPanel.transform.GetChild(4).GetComponent<Text>().text = newSpinner.GetComponent<Image>().sprite.name;
         newSpinnerPanel.SetActive(true);
     }
