@@ -12,7 +12,7 @@ public class SpinnerInGridManager : MonoBehaviour
     public GameObject[] spinners;
     public GameObject scoreText;
     int spinnerToInstenciate;
-    UiManager obj;
+    UiManager uiManager;
     public static bool generateNewStatus = true;
     public static bool generateSpinner = true;
     GameObject bar;
@@ -27,7 +27,7 @@ public class SpinnerInGridManager : MonoBehaviour
     void Start()
     {
         bar = GameObject.Find("TopTimeBar");
-        obj = new UiManager();
+        uiManager = new UiManager();
         grid = GameObject.Find("Grid");
         // The invoke uses a name whose method takes a parameter, so no spawn may come from this
         // call; spawning relies on the coroutine loop.
@@ -57,7 +57,7 @@ public class SpinnerInGridManager : MonoBehaviour
         if (PrefsManager.GetNewGameStatus() == 1)
         {
             GameObject oldSpinner = null;
-            GameObject temp = null;
+            GameObject restoredSpinner = null;
 
             for (int i = 0; i < grid.transform.childCount; i++)
             {
@@ -76,10 +76,10 @@ public class SpinnerInGridManager : MonoBehaviour
                 }
                 // If no prefab matches, the previous cell's prefab is reused (or null for the
                 // first cell).
-                temp = Instantiate(oldSpinner, Vector3.zero, Quaternion.identity);
-                temp.transform.parent = grid.transform.GetChild(i).transform;
-                temp.transform.GetComponent<RectTransform>().localPosition = Vector3.zero;
-                temp.GetComponent<SpinnerController>().setScroreText(grid.transform.GetChild(i).transform.GetChild(0).gameObject);
+                restoredSpinner = Instantiate(oldSpinner, Vector3.zero, Quaternion.identity);
+                restoredSpinner.transform.parent = grid.transform.GetChild(i).transform;
+                restoredSpinner.transform.GetComponent<RectTransform>().localPosition = Vector3.zero;
+                restoredSpinner.GetComponent<SpinnerController>().setScroreText(grid.transform.GetChild(i).transform.GetChild(0).gameObject);
             }
 
             // Delayed 0.1 s so the last cell's new spinner is re-centred after layout.
@@ -92,7 +92,7 @@ public class SpinnerInGridManager : MonoBehaviour
     void FixingLastSpinnerPoistion()
     {
         // Fixed to cell 23, so the grid is assumed to have at least 24 cells.
-        grid.transform.GetChild(23).transform.GetChild(1).GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f); ;
+        grid.transform.GetChild(23).transform.GetChild(1).GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
     }
     /// <summary>
     /// A cell with exactly one child (only its score Text) is free. Runs the top bar animation when
@@ -105,12 +105,12 @@ public class SpinnerInGridManager : MonoBehaviour
         {
             if (transform.GetChild(i).childCount == 1)
             {
-                obj.startAnimation(bar);
+                uiManager.startAnimation(bar);
                 status = true;
                 break;
             }else
             {
-                obj.stopAnimation(bar);
+                uiManager.stopAnimation(bar);
                 status = false;
             }
         }
