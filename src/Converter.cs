@@ -4,9 +4,7 @@ public class Converter : MonoBehaviour {
 
 	public int i;
 	void Start () {
-		int a=0052650000,b=0050000000;
-
-		PlayerPrefs.SetInt("teST",a);
+		PlayerPrefs.SetInt("teST",52650000);
 	}
 	
 	void Update () {
@@ -15,9 +13,7 @@ public class Converter : MonoBehaviour {
 
 	string NumberToString(int rawNumber)
 	{
-		string stringNumber = rawNumber.ToString ();
-
-		return stringNumber;
+		return rawNumber.ToString ();
 	}
 	/// <summary>
 	/// Subtracting half of the last shown step rounds down instead of up. Example: 1,999,999

@@ -93,7 +93,7 @@ public class PurchaseSpinnerButton : MonoBehaviour
                 PrefsManager.SetBuySpinner(SpinnerPrice);
                 if (purchase_counter > 0)
                 {
-                    spinnerprice = (int)((float)spinnerprice * SPINNER_PRICE_INCREMENT_RATION);
+                    spinnerprice = (int)(spinnerprice * SPINNER_PRICE_INCREMENT_RATION);
                     PrefsManager.SetSpinnerPurchasePrice(spinnerType, spinnerId, spinnerprice);
                     purchase_counter--;
                 }

@@ -39,7 +39,6 @@ public class Screenshot : MonoBehaviour
         Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
         screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height),0,0);
         screenTexture.Apply();
-        screenTexture.Apply();
 
 
 
